@@ -38,10 +38,11 @@ public static class Program
 	{
 		PlayerPrefs.SetInt("difficulty", int.Parse(args[0]));
 		BuildScene();
+		var taps = args.Skip(1).Select(a => Math.Round(float.Parse(a) * 60)).ToList();
+		var t = bird.transform;
 		for (int frame = 0; frame <= 480; frame++)
 		{
-			Engine.Frame(args.Skip(1).Any(a => Math.Round(float.Parse(a) * 60) == frame));
-			var t = bird.transform;
+			Engine.Frame(taps.Contains(frame));
 			if (frame == 0)
 				Console.WriteLine($"speed {movement.birdSpeed}, wheel time {movement.timeAllowedOnWheel}");
 			if (frame % 30 == 0)

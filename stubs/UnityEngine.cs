@@ -124,8 +124,7 @@ namespace UnityEngine
 		internal bool started;
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
 		public static void print(object message) => Console.WriteLine(message);
-		internal void Send(string message, params object[] args) =>
-			GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
+		internal void Send(string message, params object[] args) => GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
 	}
 
 	public class Rigidbody2D : Component

@@ -65,7 +65,7 @@ public class GameTests
 		Assert.False(Program.destroyThisObject);
 	}
 
-	// the camera, updated after the bird, stays where it was at game over
+	// the camera, updated after the bird, stays put at game over
 	[Theory, InlineData(13), InlineData(-13)]
 	public void LeavingScreenEndsGame(float y)
 	{
